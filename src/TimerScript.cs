@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Photon;
+
 /// <summary>
 /// Drives the start lights, lap and sector split texts, the lap counter and the per-track best lap.
 /// Online, it holds the start until every player is ready and then runs the finish countdown.

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SmoothLookAtCs : MonoBehaviour {
+
+	public Transform target;
+}
