@@ -9,7 +9,7 @@ public class LODSwitcher : MonoBehaviour
     public int GetLODLevel() => lodLevel;
 }
 
-/// <summary>Shows a HUD marker over its object while enabled.</summary>
+/// <summary>The HUD marker of its object, shown while enabled (nothing is drawn here).</summary>
 public class bl_HudManager : MonoBehaviour { }
 
 namespace DigitalRuby.PyroParticles
@@ -22,12 +22,10 @@ namespace DigitalRuby.PyroParticles
 
 namespace Chronos
 {
-    /// <summary>A clock of the scene; a negative timeScale runs the recorders bound to it backward.</summary>
+    /// <summary>A clock of the scene; a negative localTimeScale runs the recorders bound to it backward.</summary>
     public class GlobalClock : MonoBehaviour
     {
-        public string key = "Root";
         public float localTimeScale = 1f;
-        public float timeScale => localTimeScale * Time.timeScale;
         public float deltaTime => Time.deltaTime * localTimeScale;
     }
 
