@@ -589,8 +589,8 @@ public class missions : MonoBehaviour {
                         secondacInfo.text = "Reach this speed";
                         thirdacInfo.text = "beat this lap time";
                         PlayerPrefs.SetInt("is_almost_puncture_mission", 1);
-                        // 230 / 3.6 is about 63.88 m/s, but the value stored here is 66.66.
-                        PlayerPrefs.SetFloat("is_speed_reaching_mission", 66.66f);
+                        // 230 / 3.6 ≈ 63.88 m/s.
+                        PlayerPrefs.SetFloat("is_speed_reaching_mission", 63.88f);
                         PlayerPrefs.SetFloat("time_to_beat", 118);
                         iksz_pipa_setter(PlayerPrefs.GetInt("L6_M3_A1"), PlayerPrefs.GetInt("L6_M3_A2"), PlayerPrefs.GetInt("L6_M3_A3"));
                         break;
