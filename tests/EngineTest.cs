@@ -19,6 +19,7 @@ public abstract class EngineTest : IDisposable
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         Application.platform = RuntimePlatform.Android;
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
     }
 
     public void Dispose()
