@@ -39,7 +39,8 @@ namespace UnityEngine
             pendingScene = -1; fixedAccumulator = 0; inFrame = false;
             Time.ResetClock();
             SceneManager.active = 0;
-            GUI.Reset(); Input.Reset();
+            GUI.Reset(); Input.Reset(); Screen.Reset();
+            QualitySettings.level = 3;
             AudioListener.volume = 1f;
             Advertisements.Advertisement.Reset();
             Social.Reset();

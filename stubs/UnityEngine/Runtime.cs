@@ -109,12 +109,13 @@ namespace UnityEngine
         static Resolution native = new Resolution { width = 1280, height = 720, refreshRate = 60 };
         public static Resolution currentResolution => native;
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        internal static void Reset() => SetResolution(native.width, native.height, true);
     }
 
     public static class QualitySettings
     {
         public static string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-        static int level = 3;
+        internal static int level = 3;
         public static int GetQualityLevel() => level;
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = Mathf.Clamp(index, 0, names.Length - 1);
         public static float shadowDistance = 50f;
