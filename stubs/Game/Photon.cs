@@ -91,14 +91,17 @@ public static class PhotonNetwork
     public static PhotonPlayer[] otherPlayers => playerList.Where(p => p != player).ToArray();
     public static string playerName { get => player.name; set => player.name = value; }
     public static int sendRate = 20, sendRateOnSerialize = 10;
-    public static bool isMasterClient => !inRoom || player.isMasterClient;
+    public static bool isMasterClient => inRoom && player.isMasterClient;
     public static bool isNonMasterClientInRoom => inRoom && !player.isMasterClient;
 
+    /// <summary>Only from the disconnected state; connected (or failed) on a later frame unless Disconnect comes first.</summary>
     public static bool ConnectUsingSettings(string gameVersion)
     {
+        if (connected || connecting) { Debug.LogWarning("ConnectUsingSettings() failed: can only connect while disconnected"); return false; }
         connecting = true;
         Engine.NextFrame(() =>
         {
+            if (!connecting) return;
             connecting = false;
             connected = PhotonServer.Reachable;
             Engine.Broadcast(connected ? "OnConnectedToMaster" : "OnFailedToConnectToPhoton");
@@ -108,15 +111,15 @@ public static class PhotonNetwork
 
     public static void Disconnect()
     {
-        if (inRoom) PhotonServer.Remove(player, false);
+        PhotonServer.Remove(player, false);
         inRoom = connected = connecting = false;
         Engine.NextFrame(() => Engine.Broadcast("OnDisconnectedFromPhoton"));
     }
 
-    /// <summary>Joins the named room or creates it; inRoom and OnJoinedRoom come on a later frame.</summary>
+    /// <summary>Joins the named room or creates it; inRoom and OnJoinedRoom come on a later frame. Not while in a room.</summary>
     public static bool JoinOrCreateRoom(string roomName, RoomOptions options, TypedLobby lobby)
     {
-        if (!connected) return false;
+        if (!connected || PhotonServer.RoomOf(player) != null) { Debug.LogError("JoinOrCreateRoom failed: not connected to the master server, or already in a room"); return false; }
         Room r = PhotonServer.Rooms.FirstOrDefault(x => x.name == roomName) ?? PhotonServer.CreateRoom(roomName, options);
         if (!r.open || r.maxPlayers > 0 && r.playerCount >= r.maxPlayers)
         {
