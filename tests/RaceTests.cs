@@ -27,7 +27,9 @@ public class RaceTests : EngineTest
         s2 = Obj("Sector2", null, typeof(Sector2Script)).GetComponent<Sector2Script>();
         timer = Make<TimerScript>("TimerStarter");
         timer.gameObject.AddComponent<LeaderboardScript>();
-        timer.gameObject.AddComponent<PunTimer>().leaderboardGlobalID = "board";
+        PunTimer punTimer = timer.gameObject.AddComponent<PunTimer>();
+        punTimer.leaderboardGlobalID = "board";
+        punTimer.enabled = false; // the online finish, off until TimerScript enables it
         timer.isSprintRace = sprint;
         timer.timerObj = missions.gameObject;
         timer.sec1Transform = s1.transform;
