@@ -36,7 +36,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in Scene.ToList()) Destroy(g, true);
             Scene.Clear(); Coroutines.Clear(); nextFrame.Clear(); Operations.Clear(); toDestroy.Clear(); Errors.Clear();
-            pendingScene = -1; fixedAccumulator = 0; inFrame = false;
+            pendingScene = -1; fixedAccumulator = 0; inFrame = false; FrameTime = 0.02f;
             Time.ResetClock();
             SceneManager.active = 0;
             GUI.Reset(); Input.Reset(); Screen.Reset();

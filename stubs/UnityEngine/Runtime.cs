@@ -48,6 +48,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static string path;
+        static PlayerPrefs() { AppDomain.CurrentDomain.ProcessExit += (s, e) => Flush(); }
         static Dictionary<string, object> values;
         static bool dirty;
         static readonly IFormatProvider Invariant = System.Globalization.CultureInfo.InvariantCulture;
@@ -69,7 +70,6 @@ namespace UnityEngine
                     foreach (var kv in JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(FilePath)))
                         values[kv.Key] = kv.Value[0] == "int" ? int.Parse(kv.Value[1], Invariant)
                             : kv.Value[0] == "float" ? float.Parse(kv.Value[1], Invariant) : (object)kv.Value[1];
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => Flush();
                 return values;
             }
         }
