@@ -233,7 +233,7 @@ namespace UnityEngine
             map[source] = copy;
             Transform st = source.transform, ct = copy.transform;
             map[st] = ct;
-            if (parent != null) { parent.children.Add(ct); typeof(Transform).GetField("parentT", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ct, parent); }
+            if (parent != null) ct.SetParent(parent, false);
             ct.localPosition = st.localPosition; ct.localRotation = st.localRotation; ct.localScale = st.localScale;
             foreach (Component c in source.components.Where(c => !(c is Transform) && !c.destroyed))
             {

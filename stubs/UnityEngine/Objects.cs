@@ -141,8 +141,7 @@ namespace UnityEngine
             if (name.Contains('/'))
             {
                 string path = name.TrimStart('/');
-                return Engine.Scene.FirstOrDefault(g => g.activeInHierarchy && g.transform.Path().EndsWith(path) &&
-                    (g.transform.Path().Length == path.Length || g.transform.Path()[g.transform.Path().Length - path.Length - 1] == '/'));
+                return Engine.Scene.FirstOrDefault(g => g.activeInHierarchy && ("/" + g.transform.Path()).EndsWith("/" + path));
             }
             return Engine.Scene.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
