@@ -83,6 +83,7 @@ public class CarParticle : Photon.MonoBehaviour {
 
 	void OnCollisionEnter( Collision collision  )
 	{
+		PlayerPrefs.SetInt ("isDamaged", 1);
 		if (isMulti) {
 						// Only the locally owned car drives the camera effect and flag pickup.
 						if (photonView.isMine) {

@@ -152,7 +152,7 @@ public class FBScreenshotShare : MonoBehaviour
 		// must stay identical.
 		if (PlayerPrefs.GetFloat ("graphLevel") < 2) {
 			if (GameObject.Find ("CameraReflect") != null) {
-				GameObject.Find ("CameraReflect").GetComponent<SunShafts> ().enabled = true;
+				GameObject.Find ("CameraReflect").GetComponent<SunShafts> ().enabled = false;
 			}
 			QualitySettings.SetQualityLevel (prewQuality, true);
 			if (skidSmoke != null) {

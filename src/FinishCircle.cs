@@ -249,7 +249,7 @@ public class FinishCircle : MonoBehaviour {
 
 								objective1.text = "Unharmed";
 								objective2.text = "Stay on track";
-								objective3.text = "2:30:00";
+								objective3.text = "2:40:00";
 								break;
 
 						case 2:

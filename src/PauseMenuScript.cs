@@ -37,7 +37,7 @@ public class PauseMenuScript : MonoBehaviour {
 
 	}
 
-	void update () {
+	void Update () {
 		int i=0;
 		while (i < Input.touchCount) {
 			Touch t = Input.GetTouch(i);

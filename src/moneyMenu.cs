@@ -126,9 +126,9 @@ public class moneyMenu : MonoBehaviour {
 		// them.
 		menuSoundSlider.value = PlayerPrefs.GetFloat ("MenuMusic");
 		gameSoundSlider.value = PlayerPrefs.GetFloat ("GameMusic");
-		kphMphSlider.value = PlayerPrefs.GetFloat ("kph_Mph");
+		kphMphSlider.value = PlayerPrefs.GetInt ("kph_Mph");
 		graphLevelSlider.value = PlayerPrefs.GetFloat ("graphLevel");
-		tiltOrButtonSlider.value = PlayerPrefs.GetFloat ("tiltOrButton");
+		tiltOrButtonSlider.value = PlayerPrefs.GetInt ("tiltOrButton");
 
         money = PlayerPrefs.GetInt("mainMoney"); 
 		moneyString = money.ToString("n0");

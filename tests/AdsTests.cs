@@ -278,6 +278,7 @@ public class AdsTests : EngineTest
         PlayerPrefs.SetFloat("graphLevel", 1);
         QualitySettings.SetQualityLevel(4);
         FBScreenshotShare s = Photo(ingame);
+        SunShafts shafts = (ingame ? cam : Obj("CameraReflect", null, typeof(SunShafts))).GetComponent<SunShafts>();
         var vignette = cam.GetComponent<CC_FastVignette>();
         vignette.enabled = false;
         bool beautify = Beautify.instance.enabled;
@@ -294,7 +295,7 @@ public class AdsTests : EngineTest
         Assert.Equal(LightShadows.Soft, s.mainLight.shadows);
         Assert.NotEqual(beautify, Beautify.instance.enabled);
         Assert.Same(s.mat_soft, s.skidSmoke.GetComponent<ParticleRenderer>().material);
-        if (ingame) Assert.True(cam.GetComponent<SunShafts>().enabled);
+        Assert.True(shafts.enabled);
         Assert.True(s.ICR_Text.activeSelf);
         Assert.False(s.BackButton.activeSelf || s.TakeScreenshotButton.activeSelf || s.FB_Button.activeSelf);
         Engine.Step(34);
@@ -305,7 +306,7 @@ public class AdsTests : EngineTest
         Assert.Equal(LightShadows.None, s.mainLight.shadows);
         Assert.Equal(beautify, Beautify.instance.enabled);
         Assert.Same(s.mat_regular, s.skidSmoke.GetComponent<ParticleRenderer>().material);
-        if (ingame) Assert.False(cam.GetComponent<SunShafts>().enabled);
+        Assert.False(shafts.enabled);
         Assert.False(s.ICR_Text.activeSelf);
         Assert.True(s.BackButton.activeSelf && s.TakeScreenshotButton.activeSelf && s.FB_Button.activeSelf);
 

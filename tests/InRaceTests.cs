@@ -219,8 +219,10 @@ public class InRaceTests : EngineTest
         PlayerPrefs.SetInt("isShadowsEnabled", 1);
         PlayerPrefs.SetInt("isMotionBlur", 1);
         Projector blob = Obj("BlobShadowProjector", null, typeof(Projector)).GetComponent<Projector>();
+        PlayerPrefs.SetInt("is_unharmed_mission", 1);
+        SpecialMissions goals = Obj("Timer", null, typeof(SpecialMissions)).GetComponent<SpecialMissions>();
         Race(c => c.GetComponent<AmplifyMotionEffect>().enabled = false);
-        Assert.True(projector.activeSelf && cs.GetComponent<AmplifyMotionEffect>().enabled);
+        Assert.True(projector.activeSelf && cs.GetComponent<AmplifyMotionEffect>().enabled && goals.is_unharmed_succeeded);
         Assert.False(blob.enabled || noSignal.activeSelf);
 
         CarParticle cp = car.GetComponent<CarParticle>();
@@ -232,6 +234,8 @@ public class InRaceTests : EngineTest
         Assert.Equal(50, cp.szikrak.particleCount);
         Assert.Equal(new Vector3(2, 0, 0), cp.szikrak.transform.localPosition);
         Assert.True(dv.enabled);
+        Engine.Step();
+        Assert.False(goals.is_unharmed_succeeded);
         Assert.False(noSignal.activeSelf); // a first game is spared
         car.SendMessage("OnCollisionStay", Hit(100, 3));
         Assert.Equal(75, cp.szikrak.particleCount);
@@ -435,16 +439,21 @@ public class InRaceTests : EngineTest
     }
 
     [Fact]
-    public void PauseMenuStartHidesTheRetireButtonAndItsBackground()
+    public void PauseMenuStartHidesTheRetireButtonAndAHeldTouchOnPausePausesTheGame()
     {
         PauseMenuScript pm = Make<PauseMenuScript>();
         pm.retireButton = new PauseMenuScript.TouchButton { texture = Tex("retire") };
         pm.pauseBack = new PauseMenuScript.TouchButton { texture = Tex("back") };
         pm.retireButton.texture.color = new Color(1, 0, 0, 0.5f);
+        pm.pauseButton = new PauseMenuScript.TouchButton { texture = Tex("pause") };
+        pm.pauseButton.texture.pixelInset = new Rect(0, 0, 64, 64);
         pm.gameObject.SetActive(true);
         Engine.Step();
         Assert.Equal(new Color(1, 0, 0, 0), pm.retireButton.texture.color);
         Assert.Equal(new Color(1, 0, 0, 0), pm.pauseBack.texture.color);
+        Input.touches.Add(new Touch { position = new Vector2(30, 30), phase = TouchPhase.Stationary });   // held on the pause button
+        Engine.Step();
+        Assert.Equal((0f, 0.2f), (Time.timeScale, pm.pauseButton.texture.color.a));
         NoScriptErrors();
     }
 }

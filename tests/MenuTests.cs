@@ -143,12 +143,13 @@ public class MenuTests : EngineTest
         PlayerPrefs.SetInt("isDaciaRepaired", 1);
         PlayerPrefs.SetInt("isVftsBought", 1);
         PlayerPrefs.SetFloat("graphLevel", 2);
-        PlayerPrefs.SetFloat("kph_Mph", 1);
+        PlayerPrefs.SetInt("kph_Mph", 1);   // as OptionsMenu saves it
+        PlayerPrefs.SetInt("tiltOrButton", 1);
         tesztScript t = Garage();
         moneyMenu m = Money(t);
         Assert.Equal(1000, Pref("mainMoney"));
         Assert.Equal(2, QualitySettings.GetQualityLevel());
-        Assert.Equal(1f, m.kphMphSlider.value);
+        Assert.Equal((1f, 1f), (m.kphMphSlider.value, m.tiltOrButtonSlider.value));
         Assert.True(m.floorDecals_whitoutWrecked.activeSelf);
 
         t.nextCar();

@@ -361,8 +361,8 @@ public class OnlineTests : EngineTest
 
     [Theory]
     [InlineData(0f, 4000)]     // Bob has not finished
-    [InlineData(1f, 1000)]     // Bob finished faster
-    [InlineData(999f, 4000)]   // Bob finished slower
+    [InlineData(1f, 1000)]     // Bob's time is faster
+    [InlineData(999f, 4000)]   // Bob's time is slower
     public void OnlineRaceStartsWhenAllAreReadyEndsAfterItsLapsAndPaysTheFastest(float bobTime, int reward)
     {
         Online(0, 2);
@@ -374,7 +374,7 @@ public class OnlineTests : EngineTest
         Engine.Run(3f);
         Assert.True(t.waitingFor.activeSelf && t.GrayL.activeSelf && !t.Red1L.activeSelf);
         Assert.Equal("1/2", t.bestTimeText.text);
-        PhotonServer.SetProperties(bob, new Hashtable { { "isReady", true }, { "mainTime", bobTime } });
+        PhotonServer.SetProperties(bob, new Hashtable { { "isReady", true } });
         Engine.Run(5.2f);
         Assert.True(!t.waitingFor.activeSelf && t.GreenL.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("canShift"));
@@ -389,7 +389,8 @@ public class OnlineTests : EngineTest
         }
         Assert.True(t.can_countdown_multi && t.GetComponent<PunTimer>().enabled);
         Assert.Equal(t.timeToSend, (float)PhotonNetwork.player.customProperties["mainTime"]);
-        Assert.Contains((long)(t.timeToSend * 100f), Social.Scores["race"]);
+        Assert.Equal((long)(t.GetBestTime() * 100f), Assert.Single(Social.Scores["race"]));   // one score per finish
+        PhotonServer.SetProperties(bob, new Hashtable { { "mainTime", bobTime } });
         Engine.Run(30.1f);
         Assert.True(t.finishMPButton.enabled);
         Assert.Equal("FINISH", t.finishMPButtonText.text);
@@ -398,13 +399,19 @@ public class OnlineTests : EngineTest
     }
 
     [Fact]
-    public void APlayerStillRacingWhenTheCountdownEndsSendsNoTimeAndGets1000()
+    public void TheFirstFinishStartsTheCountdownOfAPlayerStillRacingWhoThenSendsNoTimeAndGets1000()
     {
         Online(0, 2);
         Join();
+        PhotonPlayer bob = Other("Bob");
         TimerScript t = Timer();
-        t.can_countdown_multi = true;   // the countdown another player's finish starts
-        Engine.Run(30.1f);
+        PhotonServer.SetProperties(bob, new Hashtable { { "mainTime", 95.5f } });   // Bob finishes first
+        Engine.Run(10f);
+        Assert.True(t.can_countdown_multi && t.countdownTimerObj.activeSelf);
+        Assert.Equal("20.00", GameObject.Find("CountdownTimerText").GetComponent<Text>().text);
+        Engine.Run(20.1f);
+        Assert.Equal("FINISH", t.finishMPButtonText.text);
+        Assert.False(t.countdownTimerObj.activeSelf);
         Assert.True(t.GetComponent<PunTimer>().enabled);
         Assert.False(t.GetComponent<PunTimer>().should_send_leaderboard_datas);
         Assert.Equal(0f, PhotonNetwork.player.customProperties["mainTime"]);

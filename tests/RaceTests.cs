@@ -235,7 +235,7 @@ public class RaceTests : EngineTest
         missions = Obj("Timer", null, typeof(SpecialMissions)).GetComponent<SpecialMissions>();
         Axles axles = Obj("Car", "Car", typeof(Axles)).GetComponent<Axles>();
         Wheel[] wheels = Enumerable.Range(0, 4).Select(i => Obj("Wheel" + i, null, typeof(Wheel)).GetComponent<Wheel>()).ToArray();
-        foreach (Wheel w in wheels) w.timeToPuncture = 30f;
+        wheels[3].timeToPuncture = 30f;   // the others are left alone: cool tyres
         axles.frontAxle.leftWheel = wheels[0];
         axles.frontAxle.rightWheel = wheels[1];
         axles.rearAxle.leftWheel = wheels[2];
@@ -243,6 +243,7 @@ public class RaceTests : EngineTest
         Image gauge = Obj("Gauge", null, typeof(Image), typeof(TirePressureChecker)).GetComponent<Image>();
         Engine.Step(3);
         Assert.Equal(Color.white, gauge.color);
+        Assert.False(missions.is_almost_puncture_succeeded);
         wheels[3].punctureTimer = 22.5f;
         Engine.Step();
         Assert.Equal(Color.yellow, gauge.color);
@@ -343,7 +344,7 @@ public class RaceTests : EngineTest
         Assert.Equal(1, PlayerPrefs.GetInt("L1_M1_A1"));
         Assert.False(PlayerPrefs.HasKey("L1_M1_A2") || PlayerPrefs.HasKey("L1_M1_A3"));
         Assert.Equal(5, PlayerPrefs.GetInt("coolMoney"));
-        Assert.Equal(("Unharmed", "Stay on track", "2:30:00"), (f.objective1.text, f.objective2.text, f.objective3.text));
+        Assert.Equal(("Unharmed", "Stay on track", "2:40:00"), (f.objective1.text, f.objective2.text, f.objective3.text));
         Assert.Equal(("Unnamed", "WARNYU"), (f.userName.text, f.carName.text));
         Assert.False(f.UI.activeSelf || f.timer.activeSelf);
 

@@ -65,7 +65,14 @@ public class PhotonPlayer
     public bool isLocal { get; internal set; }
     public Hashtable customProperties { get; } = new Hashtable();
     public bool isMasterClient => PhotonServer.RoomOf(this)?.players.FirstOrDefault() == this;
-    public void SetCustomProperties(Hashtable propertiesToSet) => customProperties.Merge(propertiesToSet);
+    /// <summary>In a room, every player there (this one too) gets OnPhotonPlayerPropertiesChanged with this player and the change.</summary>
+    public void SetCustomProperties(Hashtable propertiesToSet)
+    {
+        customProperties.Merge(propertiesToSet);
+        Room room = PhotonServer.RoomOf(this);
+        if (room != null && room == PhotonNetwork.room)
+            Engine.NextFrame(() => Engine.Broadcast("OnPhotonPlayerPropertiesChanged", new object[] { this, propertiesToSet }));
+    }
     public void SetCustomProperties(Hashtable propertiesToSet, Hashtable expectedValues, bool webForward) => SetCustomProperties(propertiesToSet);
     public override string ToString() => "#" + ID + " " + name;
 }

@@ -28,10 +28,11 @@ public class Drivetrain : MonoBehaviour
     public float rpm;
 }
 
+/// <summary>The host sets both as the tyre heats; a wheel left alone is a cool tyre, far from a puncture.</summary>
 public class Wheel : MonoBehaviour
 {
     public float punctureTimer;
-    public float timeToPuncture = 8f;
+    public float timeToPuncture = Mathf.Infinity;
 }
 
 public class Axle
