@@ -408,7 +408,7 @@ public class OnlineTests : EngineTest
         PhotonServer.SetProperties(bob, new Hashtable { { "mainTime", 95.5f } });   // Bob finishes first
         Engine.Run(10f);
         Assert.True(t.can_countdown_multi && t.countdownTimerObj.activeSelf);
-        Assert.Equal("20.00", GameObject.Find("CountdownTimerText").GetComponent<Text>().text);
+        Assert.Equal("20.00", t.countdownTimerObj.GetComponent<Text>().text);
         Engine.Run(20.1f);
         Assert.Equal("FINISH", t.finishMPButtonText.text);
         Assert.False(t.countdownTimerObj.activeSelf);
