@@ -163,7 +163,7 @@ public class NetworkManager : Photon.PunBehaviour
 
         roomName = PlayerPrefs.GetString("roomName");       
         ro.customRoomProperties = new Hashtable() { { "map", Application.loadedLevel }, { "jelszo", PlayerPrefs.GetString("jelszo") }, { "lapsOrFlags", PlayerPrefs.GetInt("lapsOrFlags") }, { "mode", PlayerPrefs.GetInt("isKergetozo") } };
-        ro.customRoomPropertiesForLobby = new string[] { "map", "jelszo", "lapsOrFlags", "mode" };
+        ro.customRoomPropertiesForLobby = new string[] { "map", "lapsOrFlags", "mode" };
 
         PhotonNetwork.JoinOrCreateRoom(roomName, ro, TypedLobby.Default);
 

@@ -198,6 +198,7 @@ public class OnlineTests : EngineTest
         Room room = PhotonNetwork.room;
         Assert.Equal(("R", 4, false), (room.name, (int)room.maxPlayers, room.visible));
         Assert.Equal(("pw", 1, 1), (room.customProperties["jelszo"], room.customProperties["lapsOrFlags"], room.customProperties["mode"]));
+        Assert.Equal(new[] { "map", "lapsOrFlags", "mode" }, room.propertiesListedInLobby);   // the password stays out of the lobby's room list
         Hashtable p = PhotonNetwork.player.customProperties;
         Assert.Equal((false, 0f, 3, 0, 1), ((bool)p["isReady"], (float)p["mainTime"], (int)p["usedCar"], (int)p["flags"], (int)p["num"]));
         GameObject car = GameObject.Find("melkusRace(Clone)");

@@ -56,7 +56,11 @@ public class RoomInfo
     public int playerCount => players.Count;
 }
 
-public class Room : RoomInfo { }
+public class Room : RoomInfo
+{
+    /// <summary>The custom properties that lobby clients see in the room list.</summary>
+    public string[] propertiesListedInLobby { get; internal set; }
+}
 
 public class PhotonPlayer
 {
@@ -185,7 +189,7 @@ public static class PhotonServer
     public static Room CreateRoom(string roomName, RoomOptions options)
     {
         options ??= new RoomOptions();
-        var r = new Room { name = roomName, maxPlayers = options.maxPlayers, open = options.isOpen, visible = options.isVisible };
+        var r = new Room { name = roomName, maxPlayers = options.maxPlayers, open = options.isOpen, visible = options.isVisible, propertiesListedInLobby = options.customRoomPropertiesForLobby };
         r.customProperties.Merge(options.customRoomProperties);
         Rooms.Add(r);
         Engine.NextFrame(() => Engine.Broadcast("OnReceivedRoomListUpdate"));
