@@ -14,7 +14,7 @@ public class CTF_Flag : MonoBehaviour
 
 	private void OnTriggerEnter(Collider col)
 	{
-		if (col.gameObject.tag == "Player")
+		if (col.gameObject.tag == "Player" && col.GetComponentInParent<PhotonView>().isMine)
 		{
 			Debug.Log("PLAYER ID: " + col.transform.parent.gameObject.name);
 			// The local player's id is used, not the colliding car's, so only the car owned by

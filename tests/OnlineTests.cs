@@ -302,6 +302,10 @@ public class OnlineTests : EngineTest
         GameObject Flag() => ctf.flags.Single(f => f.activeSelf);
         string Msg() => ctf.message_text_obj.GetComponent<Text>().text;
 
+        var bobTouch = new GameObject("trigger") { tag = "Player" };
+        bobTouch.transform.SetParent(bobCar.transform);
+        ctf.flags[0].SendMessage("OnTriggerEnter", bobTouch.AddComponent<BoxCollider>());   // Bob's own client reports his pickup
+        Assert.Equal((0, 3), (ctf.whoGotTheFlag_ID, ctf.flags.Count(f => f.activeSelf)));
         ctf.flags[0].SendMessage("OnTriggerEnter", col);
         Assert.Equal((1, "Y0u picked up the flag"), (ctf.whoGotTheFlag_ID, Msg()));
         Assert.NotSame(ctf.flags[0], Flag());
