@@ -383,7 +383,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         Debug.Log("!!!GAME OVER!!! PLAYER " + who.ToString() + " HAS WON!!");
 
-        if (int.Parse(GameObject.FindGameObjectWithTag("Car").name) != who && isWinning)
+        if (int.Parse(System.Array.Find(GameObject.FindGameObjectsWithTag("Car"), car => car.GetComponent<PhotonView>().isMine).name) != who && isWinning)
         {
             Debug.Log("KERGETOZO: YOU WIN");
 

@@ -243,9 +243,11 @@ public class OnlineTests : EngineTest
     [Theory]
     [InlineData(2, true)]   // this car is the winner's target
     [InlineData(1, false)]
-    public void TiggyLoserGets1000AndOneCoin(int who, bool isWinning)
+    [InlineData(2, true, true)]   // Bob's car "1" came first: not this client's car
+    public void TiggyLoserGets1000AndOneCoin(int who, bool isWinning, bool bobsCarFirst = false)
     {
         Online(1);
+        if (bobsCarFirst) Car(PhotonServer.Spawn(Other("Bob"), "rapidRace", Vector3.zero, Quaternion.identity)).name = "1";
         NetworkManager net = Join();
         MyCar().tag = "Car"; MyCar().name = "2";
         net.gameOver_kergetozo_trigger(who, isWinning);
