@@ -422,8 +422,8 @@ public class CTF_AllFlag : Photon.PunBehaviour
 		{
 			this.needs_x_more_players.text = "restarting...";
 		}
-		// Each client runs this once the count reaches two, so several restart RPCs can go out.
-		if (this.wantsRestart >= 2)
+		// Only the master client sends the restart once the count reaches two, so each client reloads once.
+		if (this.wantsRestart >= 2 && PhotonNetwork.isMasterClient)
 		{
 			CTF_AllFlag.ScenePhotonView.RPC("restartGameRPC", PhotonTargets.All, null);
 		}

@@ -564,7 +564,7 @@ public class NetworkManager : Photon.PunBehaviour
             needs_x_more_players.text = "restarting...";
         }
 
-        if (wantsRestart >= 2)
+        if (wantsRestart >= 2 && PhotonNetwork.isMasterClient)
         {
             ScenePhotonView.RPC("restartGameRPC_Classic", PhotonTargets.All, null);
         }

@@ -241,6 +241,26 @@ public class OnlineTests : EngineTest
     }
 
     [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void OnTwoVotesOnlyTheMasterClientSendsTheRestartSoEachClientReloadsOnce(bool ctf)
+    {
+        Online(ctf ? 2 : 1);
+        Other("Bob");   // Bob made the room: he is the master client
+        NetworkManager net = Join();
+        GameObject car = MyCar();
+        CTF_AllFlag flags = ctf ? Ctf() : null;
+        PhotonView view = ctf ? flags.photonView : net.photonView;
+        string rpc = ctf ? "" : "_Classic";
+        if (ctf) flags.resrartGameYES(); else net.resrartGameYES();
+        PhotonServer.Invoke(view, "restartPurpose_RPC" + rpc);   // Bob's vote
+        Assert.True(car != null);   // this client sends no restart of its own
+        PhotonServer.Invoke(view, "restartGameRPC" + rpc);   // Bob's restart
+        Assert.True(car == null);
+        NoScriptErrors();
+    }
+
+    [Theory]
     [InlineData(2, true)]   // this car is the winner's target
     [InlineData(1, false)]
     [InlineData(2, true, true)]   // Bob's car "1" came first: not this client's car
