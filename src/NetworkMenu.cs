@@ -224,7 +224,7 @@ public class NetworkMenu : Photon.MonoBehaviour
     {
         if (PlayerPrefs.GetInt("isMultiPlayer") == 1)
         {
-            if (!PhotonNetwork.connected || !PhotonNetwork.connecting)
+            if (!PhotonNetwork.connected && !PhotonNetwork.connecting)
             {
                 PhotonNetwork.ConnectUsingSettings(gameVersion);
             }
@@ -247,7 +247,7 @@ public class NetworkMenu : Photon.MonoBehaviour
             PhotonNetwork.playerName = MPname.Substring(0, 13);
         }
         PlayerPrefs.SetString("playerName", PhotonNetwork.playerName);
-        playersName.text = MPname;
+        playersName.text = PhotonNetwork.playerName;
     }
 
     public void RoomInput(string roomNameIn)

@@ -131,7 +131,7 @@ public class OnlineTests : EngineTest
         Assert.Equal((3, 0, 1), (PlayerPrefs.GetInt("toLoad"), PlayerPrefs.GetInt("isKergetozo"), PlayerPrefs.GetInt("lapsOrFlags")));
 
         m.NameInput("ABCDEFGHIJKLMNOP");
-        Assert.Equal(("ABCDEFGHIJKLM", "ABCDEFGHIJKLM", "ABCDEFGHIJKLMNOP"), (PlayerPrefs.GetString("playerName"), PhotonNetwork.playerName, m.playersName.text));
+        Assert.Equal(("ABCDEFGHIJKLM", "ABCDEFGHIJKLM", "ABCDEFGHIJKLM"), (PlayerPrefs.GetString("playerName"), PhotonNetwork.playerName, m.playersName.text));
         m.RoomInput("MyRoom");
         m.PasswordInput("pw");
         PlayerPrefs.SetInt("isToMenu", 1);
