@@ -225,8 +225,8 @@ public class CarWreckCounter : MonoBehaviour {
                     if (PlayerPrefs.GetInt("isFavoritWrecked") >= 1) { PlayerPrefs.SetInt("isFavoritWrecked", 0); }
                     break;
             }
-            // Update will see isWrecked still true and the pref now 0; the countdown keeps running
-            // here until the screen is enabled again.
+            // The on-screen flag is cleared with the pref, so Update stops the countdown at once.
+            isWrecked = false;
             sideImage2.SetActive(true);
             // The side camera comes back only at graphics level 2.
             if (PlayerPrefs.GetFloat("graphLevel") == 2f) { sideCam.SetActive(true); }

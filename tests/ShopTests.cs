@@ -238,6 +238,9 @@ public class ShopTests : EngineTest
         Assert.Equal(6, PlayerPrefs.GetInt("coolMoney"));
         Assert.Equal("6", w.coolMoneyText_1.text);
         Assert.False(w.repairNowMenu.activeSelf);
+        string left = w.maradtIdo.text;
+        Engine.Run(2);
+        Assert.Equal((colorBlack, left), (w.play1text.color, w.maradtIdo.text));
         NoScriptErrors();
     }
 
