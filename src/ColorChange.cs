@@ -32,8 +32,8 @@ public class ColorChange : MonoBehaviour {
 	private int whichColor = 0;
 	private int whichSpecColor = 0;
 	/// <summary>
-	/// Saved indices captured when a colour menu opens, so leaving without buying can roll the
-	/// preview back.
+	/// Saved indices captured when a colour menu opens or a colour is bought, so leaving without
+	/// buying can roll the preview back.
 	/// </summary>
 	private int origiColor;
 	private int origiSpecColor;
@@ -115,7 +115,7 @@ public class ColorChange : MonoBehaviour {
 
     /// <summary>
     /// Set only by a successful purchase. It keeps the back buttons from rolling the just-bought
-    /// colour back, and every exit path clears it again.
+    /// colour back; a new preview and every exit path clear it again.
     /// </summary>
     private bool isColorBought;
 	/// <summary>
@@ -1204,6 +1204,7 @@ public class ColorChange : MonoBehaviour {
     {
 		if (whichColor <= 13)
 			whichColor += 1;
+        isColorBought = false;
         OkOrBuyButton();
         setIndicatorPoint(whichColor);
     }
@@ -1215,6 +1216,7 @@ public class ColorChange : MonoBehaviour {
     {
 		if (whichColor >= 2)
 			whichColor -= 1;
+        isColorBought = false;
         OkOrBuyButton();
         setIndicatorPoint(whichColor);
     }
@@ -1227,6 +1229,7 @@ public class ColorChange : MonoBehaviour {
     {
 		if (whichSpecColor <= 9)
 			whichSpecColor += 1;
+        isColorBought = false;
         OkOrBuyButton2();
         SetSpecColor();
         setIndicatorPoint2();
@@ -1236,6 +1239,7 @@ public class ColorChange : MonoBehaviour {
     {
 		if (whichSpecColor >= 2)
 			whichSpecColor -= 1;
+        isColorBought = false;
         OkOrBuyButton2();
         SetSpecColor();
         setIndicatorPoint2();
@@ -1502,7 +1506,7 @@ public class ColorChange : MonoBehaviour {
     /// <summary>
     /// Leaving without buying restores origiColor. Because Update fades toward whichColor, the car
     /// eases back instead of snapping. The PlayerPrefs write stores the value that was already
-    /// saved when the menu opened.
+    /// saved when the menu opened or at the last purchase.
     /// </summary>
     public void backButton()
     {
@@ -1699,6 +1703,7 @@ public class ColorChange : MonoBehaviour {
 			if (money >= price)
 			{
                 set_car_color(whichColor);
+                origiColor = whichColor;
 				money = money - price;
 				// "0" gives a plain integer with no separators, unlike the price labels.
 				moneyString = money.ToString("0");
@@ -1773,6 +1778,7 @@ public class ColorChange : MonoBehaviour {
 					PlayerPrefs.SetInt ("DaciaSpecColor", whichSpecColor);
 					break;
 				}
+				origiSpecColor = whichSpecColor;
 				money = money - price;
 				moneyString = money.ToString("0");
 				this.moneyText.text = moneyString + " $";

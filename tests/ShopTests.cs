@@ -46,6 +46,12 @@ public class ShopTests : EngineTest
         Assert.Equal("8000 $", c.moneyText.text);
         Assert.True(c.okButton.activeSelf && c.colorMenu.activeSelf && !c.buyColorMenu.activeSelf);
         Assert.Equal(1f, Time.timeScale);
+        c.nextColor();
+        Engine.Run(3);
+        c.backButton();
+        Engine.Run(3);
+        Near(Orange4, c.vfts.color);
+        Assert.Equal(4, PlayerPrefs.GetInt("VftsColor"));
         c.okColor();
 
         c.OpenColorMenu2();
@@ -58,6 +64,10 @@ public class ShopTests : EngineTest
         Assert.Equal(3, PlayerPrefs.GetInt("VftsSpecColor"));
         Assert.Equal(4000, PlayerPrefs.GetInt("mainMoney"));
         Assert.True(c.okButton2.activeSelf && c.colorMenu2.activeSelf);
+        c.nextColor2();
+        c.backButton2();
+        Near(Red3, c.vfts.GetColor("_SpecColor"));
+        Assert.Equal(3, PlayerPrefs.GetInt("VftsSpecColor"));
         NoScriptErrors();
     }
 
