@@ -400,9 +400,8 @@ public class ColorChange : MonoBehaviour {
 
     /// <summary>
     /// Sets the colour immediately, with no fade. It reads whichColor rather than taking a
-    /// parameter, so the caller must set whichColor first. Its mapping matches set_color_lerp,
-    /// including 9 to color9 for every car. For cars 8 and 9 this snap can therefore differ from
-    /// the colour they later fade toward.
+    /// parameter, so the caller must set whichColor first. Its mapping matches SetColor: 9 gives
+    /// color9, except on cars 8 and 9, where it gives color11.
     /// </summary>
     void set_color_2(Material mat)
     {
@@ -434,6 +433,8 @@ public class ColorChange : MonoBehaviour {
                 break;
             case 9:
                 mat.color = color9;
+                if (car == 8 || car == 9)
+                    mat.color = color11;
                 break;
             case 10:
                 mat.color = color10;
