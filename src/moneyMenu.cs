@@ -242,8 +242,8 @@ public class moneyMenu : MonoBehaviour {
         if (price <= money) {
             money -= price;
             PlayerPrefs.SetInt("mainMoney", money);
-            // Uses "0", unlike the "n0" in Awake, so 19900 now shows as "19900" with no separator.
-            moneyString = money.ToString("0");
+            // Uses "n0", as Awake does, so 19900 shows as "19,900".
+            moneyString = money.ToString("n0");
             moneyText.text = moneyString;
             moneyText2.text = moneyString;
             padlock.SetActive(false);

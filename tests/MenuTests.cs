@@ -128,7 +128,7 @@ public class MenuTests : EngineTest
         Assert.True(m.yesButton.activeSelf);
         m.spendMoney();
         Assert.Equal(4400, Pref("mainMoney"));
-        Assert.Equal("4400", m.moneyText.text);
+        Assert.Equal("4,400", m.moneyText.text);
         Assert.Equal(1, Pref("isGombszemuBought"));
         Assert.True(t.useButton.activeSelf && !t.padlock.activeSelf && !t.buyButton.activeSelf);
         Assert.Equal(1f, Time.timeScale);
