@@ -23,8 +23,11 @@ public class Fading : MonoBehaviour
 
 	void OnGUI ()
 	{
-		// At a fadeSpeed of 2.8, a full fade between 0 and 1 takes about 0.36 seconds.
-		alpha += fadeDir * fadeSpeed * Time.deltaTime;  
+		// At a fadeSpeed of 2.8, a full fade between 0 and 1 takes about 0.36 seconds. OnGUI also
+		// runs for layout and input events, so only the repaint, once a frame, steps the fade.
+		if (Event.current.type == EventType.Repaint) {
+			alpha += fadeDir * fadeSpeed * Time.deltaTime;  
+		}
 		alpha = Mathf.Clamp01 (alpha);   
 
 		GUI.color = new Color (GUI.color.r, GUI.color.g, GUI.color.b, alpha);   

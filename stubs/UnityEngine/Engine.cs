@@ -85,7 +85,13 @@ namespace UnityEngine
             ResumeCoroutines(false);
             Message("LateUpdate");
             GUI.BeginFrame();
-            Message("OnGUI");
+            // OnGUI runs twice a frame, as in the engine: a layout event, then a repaint event.
+            foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current = new Event { type = type };
+                Message("OnGUI");
+            }
+            Event.current = null;
             GUI.EndFrame();
             ResumeCoroutines(true);
             inFrame = false;

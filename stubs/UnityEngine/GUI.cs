@@ -1,11 +1,19 @@
-// Stand-in of the Unity engine: the immediate-mode GUI. Nothing is drawn: what OnGUI draws in a frame is kept for the
-// host to read, and the host's clicks reach GUI.Button.
+// Stand-in of the Unity engine: the immediate-mode GUI. Nothing is drawn: what OnGUI draws in a frame's repaint event
+// is kept for the host to read, and the host's clicks reach GUI.Button.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum EventType { MouseDown, MouseUp, MouseMove, MouseDrag, KeyDown, KeyUp, ScrollWheel, Repaint, Layout }
+
+    /// <summary>The GUI event that OnGUI is handling; null outside OnGUI.</summary>
+    public class Event
+    {
+        public static Event current;
+        public EventType type;
+    }
 
     public class GUIStyleState
     {
@@ -68,10 +76,13 @@ namespace UnityEngine
 
         internal static void BeginFrame() { drawing.Clear(); click = clicks.Count > 0 ? clicks.Dequeue() : null; }
         internal static void EndFrame() { Drawn.Clear(); Drawn.AddRange(drawing); }
-        internal static void Reset() { Drawn.Clear(); drawing.Clear(); clicks.Clear(); click = null; color = Color.white; depth = 0; }
+        internal static void Reset() { Drawn.Clear(); drawing.Clear(); clicks.Clear(); click = null; color = Color.white; depth = 0; Event.current = null; }
 
-        static void Add(string kind, Rect r, string text, GUIStyle style = null, Texture tex = null) =>
-            drawing.Add(new GUIDrawn { kind = kind, position = r, text = text, style = style, texture = tex, color = color });
+        static void Add(string kind, Rect r, string text, GUIStyle style = null, Texture tex = null)
+        {
+            if (Event.current?.type != EventType.Layout)
+                drawing.Add(new GUIDrawn { kind = kind, position = r, text = text, style = style, texture = tex, color = color });
+        }
 
         public static void Label(Rect position, string text) => Add("Label", position, text);
         public static void Label(Rect position, string text, GUIStyle style) => Add("Label", position, text, style);
