@@ -642,6 +642,7 @@ public class ColorSetter : MonoBehaviour {
     PhotonNetwork.LeaveRoom();
     PhotonNetwork.Disconnect();
     PlayerPrefs.SetInt("toLoad", 1);
+    AudioListener.volume = 1;
     Time.timeScale = 1;
     SceneManager.LoadScene(2);
   }

@@ -105,7 +105,7 @@ public class FinishCircle : MonoBehaviour {
 
 		UI.SetActive (false);
 		timer.SetActive (false);
-		// All game audio is muted on the finish screen; something else has to restore
+		// All game audio is muted on the finish screen; Restart and BackToMenu restore
 		// AudioListener.volume.
 		AudioListener.volume = 0;
 		whichcar= PlayerPrefs.GetInt("carInGame");
@@ -933,6 +933,7 @@ public class FinishCircle : MonoBehaviour {
 	public void Restart()
 	{	
 		PlayerPrefs.SetInt ("isToMenu", 0);
+		AudioListener.volume = 1;
 		// Time scale is reset before loading so the next scene does not inherit a slowed or paused
 		// clock.
 		Time.timeScale = 1f;
@@ -944,6 +945,7 @@ public class FinishCircle : MonoBehaviour {
 		PlayerPrefs.SetInt ("toLoad", 1);
 
 		PlayerPrefs.SetInt ("isToMenu", 1);
+		AudioListener.volume = 1;
 		Time.timeScale = 1f;
 		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync (2);
 	}

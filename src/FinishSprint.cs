@@ -107,6 +107,7 @@ public class FinishSprint : MonoBehaviour {
 
 	public void Restart()
 	{
+		AudioListener.volume = 1;
 		Time.timeScale = 1f;
 		Application.LoadLevel(Application.loadedLevel); 
 	}
@@ -114,6 +115,7 @@ public class FinishSprint : MonoBehaviour {
 	public void BackToMenu()
 	{
 		PlayerPrefs.SetInt ("toLoad", 1);
+		AudioListener.volume = 1;
 		Time.timeScale = 1f;
 		Application.LoadLevel(1);
 	}

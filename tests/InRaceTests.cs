@@ -169,7 +169,7 @@ public class InRaceTests : EngineTest
         Assert.False(cs.isRetire.activeSelf || cs.roomInfoMP.activeSelf);
         cs.isRetireYES();
         Assert.Equal(1, PlayerPrefs.GetInt("toLoad"));
-        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal((1f, 1f), (Time.timeScale, AudioListener.volume));
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.True(car == null);
 

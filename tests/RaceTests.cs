@@ -363,11 +363,12 @@ public class RaceTests : EngineTest
 
         f.Restart();
         Engine.Step(12);
-        Assert.Equal((2, 0), (SceneManager.GetActiveScene().buildIndex, PlayerPrefs.GetInt("isToMenu")));
+        Assert.Equal((2, 0, 1f), (SceneManager.GetActiveScene().buildIndex, PlayerPrefs.GetInt("isToMenu"), AudioListener.volume));
         SceneManager.LoadScene(0);
+        AudioListener.volume = 0; // muted again, as at the finish
         f.BackToMenu();
         Engine.Step(12);
-        Assert.Equal((2, 1, 1), (SceneManager.GetActiveScene().buildIndex, PlayerPrefs.GetInt("isToMenu"), PlayerPrefs.GetInt("toLoad")));
+        Assert.Equal((2, 1, 1, 1f), (SceneManager.GetActiveScene().buildIndex, PlayerPrefs.GetInt("isToMenu"), PlayerPrefs.GetInt("toLoad"), AudioListener.volume));
     }
 
     [Theory]
@@ -423,8 +424,9 @@ public class RaceTests : EngineTest
 
         SceneManager.LoadScene(5);
         f.Restart();
-        Assert.Equal((5, 1f), (SceneManager.GetActiveScene().buildIndex, Time.timeScale));
+        Assert.Equal((5, 1f, 1f), (SceneManager.GetActiveScene().buildIndex, Time.timeScale, AudioListener.volume));
+        AudioListener.volume = 0; // muted again, as at the finish
         f.BackToMenu();
-        Assert.Equal((1, 1), (SceneManager.GetActiveScene().buildIndex, PlayerPrefs.GetInt("toLoad")));
+        Assert.Equal((1, 1, 1f), (SceneManager.GetActiveScene().buildIndex, PlayerPrefs.GetInt("toLoad"), AudioListener.volume));
     }
 }
