@@ -157,8 +157,8 @@ public class FinishCircle : MonoBehaviour {
 			break;
 				}
 
-		// With no mission selected all tick and cross icons stay hidden; Update will still switch
-		// the crosses on after five seconds in single player.
+		// With no mission selected all tick and cross icons stay hidden; Update reveals none of
+		// them.
 		if (PlayerPrefs.GetInt ("WhichMission") == 0) 
 		{
 			iksz1.SetActive (false);
@@ -879,13 +879,13 @@ public class FinishCircle : MonoBehaviour {
 
 
 	/// <summary>
-	/// In single player the objective results are revealed one by one at 5, 5.6 and 6.2 seconds,
-	/// then the coin popup at 6.8. These checks rerun every frame after the thresholds, which just
-	/// reapplies the same state.
+	/// In single player with a mission chosen the objective results are revealed one by one at 5,
+	/// 5.6 and 6.2 seconds, then the coin popup at 6.8. These checks rerun every frame after the
+	/// thresholds, which just reapplies the same state.
 	/// </summary>
 	void Update()
 	{
-		if (PlayerPrefs.GetInt ("isMultiPlayer") == 0) 
+		if (PlayerPrefs.GetInt ("isMultiPlayer") == 0 && PlayerPrefs.GetInt ("WhichMission") != 0) 
 		{
 			// Uses scaled time, so a timeScale of 0 would freeze the reveal.
 			timeToEnd += Time.deltaTime;
