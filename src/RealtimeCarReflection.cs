@@ -106,6 +106,12 @@ public class RealtimeCarReflection : MonoBehaviour
         UpdateCubemap(63); // all six faces
     }
 
+    void OnDisable()
+    {
+        // OnEnable makes a new texture each time, so the old one is freed here.
+        Destroy(Reflection);
+    }
+
     void LateUpdate()
     {
         if (update)
