@@ -242,6 +242,7 @@ public class MenuAds : MonoBehaviour
         if(isWreckedOpened)
         {
             wreckedMenu.SetActive(true);
+            isWreckedOpened = false;
         }
         Time.timeScale = 1;
     }

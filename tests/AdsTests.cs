@@ -110,6 +110,10 @@ public class AdsTests : EngineTest
         Assert.True(m.mainMenu2.activeSelf);
         Assert.True(m.wreckedMenu.activeSelf);
         Assert.False(m.SideBlurredCam.activeSelf);
+        m.wreckedMenu.SetActive(false);
+        m.openAdMenu();
+        m.closeAdMenu();
+        Assert.False(m.wreckedMenu.activeSelf); // shown again only when it was open
         Engine.Run(13.9f);
         Assert.False(m.AdMenuOpener.activeSelf);
         Engine.Run(0.2f);
