@@ -49,7 +49,7 @@ public class FBShare : MonoBehaviour
         // All three share methods register under "OnShare", so starting a second share before the
         // first replies replaces its callback.
         FBCommon.RegisterMsgCallback("OnShare", callback);
-        if (Application.platform != RuntimePlatform.OSXEditor)
+        if (Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && Application.platform != RuntimePlatform.LinuxEditor)
         {
             // imageLength is passed to native code separately from the array, so it must not
             // exceed imageBytes.Length.
@@ -67,7 +67,7 @@ public class FBShare : MonoBehaviour
     public static void SharePostWithImageURL(string url, string title, string imageUrl, string descrpiption, FBCommon.delegMessageCallback callback)
     {
         FBCommon.RegisterMsgCallback("OnShare", callback);
-        if (Application.platform != RuntimePlatform.OSXEditor)
+        if (Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && Application.platform != RuntimePlatform.LinuxEditor)
         {
             // Arguments are passed through unchanged; nothing here checks them for null or empty
             // values.
@@ -84,9 +84,9 @@ public class FBShare : MonoBehaviour
     /// <param name="descrpiption">描述</param>
     public static void ShareAPIWithImageURL(string url, string title, string imageUrl, string descrpiption, FBCommon.delegMessageCallback callback)
     {
-        // Same "OnShare" key and the same macOS-editor guard as the other share wrappers.
+        // Same "OnShare" key and the same editor guard as the other share wrappers.
         FBCommon.RegisterMsgCallback("OnShare", callback);
-        if (Application.platform != RuntimePlatform.OSXEditor)
+        if (Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor && Application.platform != RuntimePlatform.LinuxEditor)
         {
             _ShareAPIWithImageURL(url, title, imageUrl, descrpiption);
         }

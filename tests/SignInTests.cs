@@ -120,6 +120,17 @@ public class SignInTests : EngineTest
         Assert.DoesNotContain(printed, l => l.StartsWith("[signin]"));
     }
 
+    [Theory]
+    [InlineData(RuntimePlatform.WindowsEditor)]
+    [InlineData(RuntimePlatform.LinuxEditor)]
+    public void EveryEditorSkipsTheNativeShare(RuntimePlatform editor)
+    {
+        FB.Init();
+        Application.platform = editor;
+        foreach (string job in new[] { "SharePostWithImage", "SharePostWithImageURL", "ShareAPIWithImageURL" }) Requests[job](Reply(job));
+        Assert.Empty(replies);
+    }
+
     [Fact]
     public void DictToStringWritesEachPairAndClosesWithAnEmptyOne()
     {
