@@ -120,9 +120,10 @@ public class SampleScript : MonoBehaviour
 				RenderTexture.active = null;
 				Destroy(_renderTexture);
 
-				// The texture made for the capture is not destroyed here, so each press allocates
-				// a new one.
+				// The texture made for the capture is destroyed once encoded, so presses do not
+				// pile up textures.
 				byte[] bytes = _screenshotTexture.EncodeToPNG();		
+				Destroy(_screenshotTexture);
 
 				string title = "https://unity3d.com";
 				FB.SharePostWithImage(title, bytes, bytes.Length);
@@ -195,6 +196,7 @@ public class SampleScript : MonoBehaviour
 					Destroy(_renderTexture);
 
 					byte[] bytes = _screenshotTexture.EncodeToPNG();
+					Destroy(_screenshotTexture);
 
 					// The Messenger call takes the length as unsigned, unlike the feed share,
 					// which takes int.
