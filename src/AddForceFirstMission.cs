@@ -34,7 +34,10 @@ public class AddForceFirstMission : MonoBehaviour
     }
 
     void OnGUI() {
-        alpha  += fadeDir * fadeSpeed * Time.deltaTime;  
+        // OnGUI also runs for layout and input events, so only the repaint, once a frame, steps the fade.
+        if (Event.current.type == EventType.Repaint) {
+            alpha  += fadeDir * fadeSpeed * Time.deltaTime;  
+        }
         alpha = Mathf.Clamp01(alpha);   
         GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
         GUI.depth = drawDepth;

@@ -271,7 +271,7 @@ public class CTF_AllFlag : Photon.PunBehaviour
 		if (PhotonNetwork.player.ID == this.whoGotTheFlag_ID)
 		{
 			this.CTF_Flag.SetActive(true);
-			// The carrier's own marker is hidden; this assumes cars[0] is the local car.
+			// The carrier's own marker is hidden; the loop below keeps it hidden on this client's car.
 			this.cars[0].GetComponent<bl_HudManager>().enabled = false;
 		}
 		else
@@ -280,10 +280,10 @@ public class CTF_AllFlag : Photon.PunBehaviour
 		}
 		for (int i = 0; i < this.cars.Length; i++)
 		{
-			// Only the carrier's car keeps its HUD marker on, so everyone can see who holds the
-			// flag.
+			// Only the carrier's car keeps its HUD marker on, so everyone else can see who holds
+			// the flag.
 			int id2 = this.cars[i].GetComponent<PhotonView>().owner.ID;
-			if (id2 == id)
+			if (id2 == id && id2 != PhotonNetwork.player.ID)
 			{
 				this.cars[i].GetComponent<bl_HudManager>().enabled = true;
 			}
@@ -317,7 +317,7 @@ public class CTF_AllFlag : Photon.PunBehaviour
 			for (int i = 0; i < this.cars.Length; i++)
 			{
 				int id = this.cars[i].GetComponent<PhotonView>().owner.ID;
-				if (id == newID)
+				if (id == newID && id != PhotonNetwork.player.ID)
 				{
 					this.cars[i].GetComponent<bl_HudManager>().enabled = true;
 				}

@@ -331,7 +331,7 @@ public class OnlineTests : EngineTest
         ctf.flags[0].SendMessage("OnTriggerEnter", col);
         Assert.Equal((1, "Y0u picked up the flag"), (ctf.whoGotTheFlag_ID, Msg()));
         Assert.NotSame(ctf.flags[0], Flag());
-        Assert.True(ctf.CTF_Flag.activeSelf && car.GetComponent<bl_HudManager>().enabled && !bobCar.GetComponent<bl_HudManager>().enabled);
+        Assert.True(ctf.CTF_Flag.activeSelf && !car.GetComponent<bl_HudManager>().enabled && !bobCar.GetComponent<bl_HudManager>().enabled);
 
         Flag().SendMessage("OnTriggerEnter", col);
         Assert.Equal((0, "Y0u br0ught back the flag", "1/2"), (ctf.whoGotTheFlag_ID, Msg(), ctf.flags_text.text));
